@@ -5,7 +5,7 @@ using System;
 
 internal class CAAdmobRewardedVideo : AdNetwork
 {
-	private CAAdmob admob;
+	private CAAdmob admob = new CAAdmob();
 
 	public override void initialize(string gameObjectName, string uniqueDeviceID)
 	{

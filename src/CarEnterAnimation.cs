@@ -273,7 +273,7 @@ public class CarEnterAnimation : MonoBehaviour {
 			if (hit.collider.transform.name == "DoorColliderCar") {
                 // On level 6, SuperCar stays locked while the "super" pref is 0. openDailog opens
                 // the dialog once until it is set back to true.
-                if (PlayerPrefs.GetInt("CurrentLevel")==6&&hit.transform.name== "SuperCar" && PlayerPrefs.GetInt("super")==0) {
+                if (GameManager1.instance.currentLevel==6&&hit.transform.name== "SuperCar" && PlayerPrefs.GetInt("super")==0) {
                     if (openDailog) {
                         openDailog = false;
                         OpenBuyDailog();
@@ -308,7 +308,7 @@ public class CarEnterAnimation : MonoBehaviour {
         // A time scale of 0.01 slows the game to a crawl rather than stopping it, so physics and
         // Invoke timers still advance slowly.
         Time.timeScale = 0.01f;
-        buyDailog.GetChild(2).GetComponent<Text>().text = "YOU HAVE: " + PlayerPrefs.GetInt("coins") + " CASH";
+        buyDailog.GetChild(2).GetComponent<Text>().text = "YOU HAVE: " + PlayerPrefs.GetInt("Cash") + " CASH";
         buyDailog.gameObject.SetActive(true);
     }
 }

@@ -204,8 +204,10 @@ public class GameManager1 : MonoBehaviour
             carControls.SetActive(true);
         }
         CheckActivePlayer();
-        // Objectives come from the level at currentLevel. currentObjective is not reset here, so
-        // it must already point at the first objective to run.
+        // Objectives come from the level at currentLevel, and each mission runs from its first
+        // objective and shows its own result once.
+        currentObjective = 0;
+        callOnce = true;
         objectives = Levels.GetChild(currentLevel).GetComponent<LevelStats>().levelObjectives;
         StartTimerNow();
         SetOtherVehicles();
@@ -471,6 +473,11 @@ public class GameManager1 : MonoBehaviour
             Invoke("IncreaseDrag", 2f);
         }
 
+    }
+    void IncreaseDrag()
+    {
+        // The wreck stays where it was blasted.
+        activePlayer.GetComponent<Rigidbody>().drag = 100;
     }
     void DisableShoots()
     {
