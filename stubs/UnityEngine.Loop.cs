@@ -124,10 +124,10 @@ namespace UnityEngine
 				Send(mb, message, false, arg);
 		}
 
-		/// <summary>Awake for each script of an active object tree that has not had it.</summary>
+		/// <summary>Awake for each script of an active object tree that has not had it, once its scene is built.</summary>
 		internal static void Wake(GameObject go)
 		{
-			if (!go.activeInHierarchy)
+			if (building || !go.activeInHierarchy)
 				return;
 			foreach (Component c in go.components.ToList())
 				if (!c.awoken)

@@ -68,8 +68,7 @@ namespace UnityEngine
 		{
 			T c = new T { gameObject = this };
 			components.Add(c);
-			if (!Engine.building)
-				Engine.Wake(this);
+			Engine.Wake(this);
 			return c;
 		}
 
