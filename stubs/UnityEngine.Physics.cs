@@ -120,11 +120,11 @@ namespace UnityEngine
 				b.transform.position += b.velocity * Engine.step;
 				b.velocity *= Math.Max(0, 1 - b.drag * Engine.step);
 			}
-			List<Collider> all = Live<Collider>().Where(c => c.enabled).ToList();
+			Dictionary<Collider, Rigidbody> all = Live<Collider>().Where(c => c.enabled).ToDictionary(c => c, c => c.body);
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (Collider a in all.Where(c => c.body))
-				foreach (Collider b in all)
-					if (a != b && a.body != b.body && a.Overlaps(b) && !now.Contains((b, a)))
+			foreach (Collider a in all.Keys.Where(c => all[c]))
+				foreach (Collider b in all.Keys)
+					if (all[a] != all[b] && a.Overlaps(b) && !now.Contains((b, a)))
 						now.Add((a, b));
 			foreach (var (a, b) in now.Where(p => !touching.Contains(p) && !touching.Contains((p.Item2, p.Item1))).ToList())
 			{
