@@ -18,11 +18,17 @@ namespace UnityEngine
 			get
 			{
 				for (Transform t = transform; t; t = t.parent)
-					if (t.GetComponent<Rigidbody>())
-						return t.GetComponent<Rigidbody>();
+				{
+					Rigidbody b = t.GetComponent<Rigidbody>();
+					if (b)
+						return b;
+				}
 				return null;
 			}
 		}
+
+		/// <summary>The Rigidbody's transform where the collider sits under one, else its own.</summary>
+		internal Transform root => body ? body.transform : transform;
 
 		internal bool Overlaps(Collider o)
 		{
@@ -79,7 +85,7 @@ namespace UnityEngine
 		public Vector3 point;
 		public Collider collider;
 		/// <summary>The Rigidbody's transform where the collider sits under one.</summary>
-		public Transform transform => collider.body ? collider.body.transform : collider.transform;
+		public Transform transform => collider.root;
 	}
 
 	public class Collision
@@ -137,8 +143,8 @@ namespace UnityEngine
 				}
 				else
 				{
-					Engine.SendAll(a.gameObject, "OnCollisionEnter", new Collision { transform = b.body ? b.body.transform : b.transform });
-					Engine.SendAll(b.gameObject, "OnCollisionEnter", new Collision { transform = a.body.transform });
+					Engine.SendAll(a.gameObject, "OnCollisionEnter", new Collision { transform = b.root });
+					Engine.SendAll(b.gameObject, "OnCollisionEnter", new Collision { transform = a.root });
 				}
 			}
 			touching = now;
