@@ -259,7 +259,7 @@ public static class Scenes
 						h.rocket = rocket;
 						h.RocketReloadTime = 2;
 						h.maxRange = 2500;
-						h.WeaponsPivot = new[] { Obj("WeaponPivot", h.transform, 0, 0, 2) };
+						h.WeaponsPivot = new[] { Obj("WeaponPivot", h.transform, 0, 0, 2), Obj("WeaponPivot", h.transform, 0.3f, 0, 2) };
 					}
 				}
 			GameObject spot = Obj("Spot" + i, gm.LevelSpots, 0, 1, z);

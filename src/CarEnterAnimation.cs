@@ -298,6 +298,9 @@ public class CarEnterAnimation : MonoBehaviour {
 			carEnterButton.SetActive (false);
 			tankEnterButton.SetActive (false);
 			heliEnterButton.SetActive (false);
+			// On foot, a miss also forgets the car, so no exit is offered outside it.
+			if (player.gameObject.activeSelf)
+				car = null;
 		}
 
 		Debug.DrawRay (rayCastPoint.position, rayCastPoint.forward * rayForwardDistance, Color.green);

@@ -71,8 +71,9 @@ public class EnemyHeliShooter : MonoBehaviour
             }
             else
             {
-                pivot = WeaponsPivot[0].transform;
+                pivot = WeaponsPivot[1].transform;
             } 
+            _rightRocketSide = !_rightRocketSide;
 
             RaycastHit hit;
             if (Physics.Raycast(pivot.position, pivot.forward, out hit))
@@ -89,14 +90,15 @@ public class EnemyHeliShooter : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
         // The rocket spawns at the pivot's pose after the delay, not at the recorded hit point.
-        Instantiate(rocket, WeaponsPivot[0].transform.position, WeaponsPivot[0].transform.rotation);
+        Instantiate(rocket, pivot.position, pivot.rotation);
     }
 
     public void ReduceEnemyHeliHealth(float damage)
     {
         heliHealth -= damage;
-        // Health is clamped at 0, and the object is removed after 0.5 s.
-        if (heliHealth <= 0)
+        // The first time health reaches 0 it is set to 0, the kill is reported and the object is
+        // removed after 0.5 s.
+        if (heliHealth <= 0 && !dead)
         {
             dead = true;
             heliHealth = 0;

@@ -55,9 +55,10 @@ public class PlayerShootingControls : MonoBehaviour
 			}
 			camRot = mainCam.eulerAngles.y;
 			// Turns the player's yaw to the camera's so the body faces the aim direction.
-			transform.eulerAngles = new Vector3 (transform.rotation.x,camRot,transform.rotation.z);
+			transform.eulerAngles = new Vector3 (transform.eulerAngles.x,camRot,transform.eulerAngles.z);
 		} else {
 			groundShooting = false;
+			CancelInvoke ("bazookaGroundShooting");
 			anime.SetBool ("BulletShooting", false);
 			anime.SetBool ("BazookaShooting", false);
 			bulletShells.gameObject.SetActive (false);
@@ -115,8 +116,8 @@ public class PlayerShootingControls : MonoBehaviour
 							} else if (hit.collider.tag == "car") {
 								hit.collider.gameObject.GetComponent<CarDamage> ().ReduceCarHealth (weaponDamage);
 							}
-							PlayerPrefs.SetInt ("MissileAmmo", PlayerPrefs.GetInt ("MissileAmmo") - 1);
 						}
+						PlayerPrefs.SetInt ("MissileAmmo", PlayerPrefs.GetInt ("MissileAmmo") - 1);
 						GameObject bulletGO = Instantiate (bazookaMissile, bulletSpawnPoint.position, mainCam.transform.rotation) as GameObject;
 						bulletGO.GetComponent<Rigidbody> ().AddForce (transform.forward * 5, ForceMode.Impulse);
 						Destroy (bulletGO, 2f);
@@ -133,8 +134,8 @@ public class PlayerShootingControls : MonoBehaviour
 							} else if (hit.collider.tag == "car") {
 								hit.collider.gameObject.GetComponent<CarDamage> ().ReduceCarHealth (weaponDamage);
 							}
-							PlayerPrefs.SetInt ("RiffleAmmo", PlayerPrefs.GetInt ("RiffleAmmo") - 1);
 						}
+						PlayerPrefs.SetInt ("RiffleAmmo", PlayerPrefs.GetInt ("RiffleAmmo") - 1);
 						GameObject muzzleOneCl = Instantiate (BulletEffect, hitPoint, Quaternion.Euler (0, 45, 0)) as GameObject;
 						Destroy (muzzleOneCl, 1f);
 						bulletShells.gameObject.SetActive (true);
@@ -153,8 +154,8 @@ public class PlayerShootingControls : MonoBehaviour
 							} else if (hit.collider.tag == "car") {
 								hit.collider.gameObject.GetComponent<CarDamage> ().ReduceCarHealth (weaponDamage);
 							}
-							PlayerPrefs.SetInt ("MachineGunAmmo", PlayerPrefs.GetInt ("MachineGunAmmo") - 1);
 						}
+						PlayerPrefs.SetInt ("MachineGunAmmo", PlayerPrefs.GetInt ("MachineGunAmmo") - 1);
 						GameObject muzzleOneCl = Instantiate (BulletEffect, hitPoint, Quaternion.Euler (0, 45, 0)) as GameObject;
 						Destroy (muzzleOneCl, 1f);
 						bulletShells.gameObject.SetActive (true);

@@ -53,13 +53,12 @@ public class UIManager : MonoBehaviour
 
 
 		// On the first run the rifle is flagged as owned and given 50 rounds, so index 0 always
-		// takes the ammo path.
+		// takes the ammo path, and the starting cash is given.
 		if (PlayerPrefs.GetInt ("WeaponLocked0") == 0) {
 			PlayerPrefs.SetInt ("WeaponLocked0", 1);
 			PlayerPrefs.SetInt ("RiffleAmmo",50);
+			PlayerPrefs.SetInt ("Cash", 2000000);
 		}
-
-		PlayerPrefs.SetInt ("Cash", 2000000);
 	}
 
 	void Update ()
@@ -390,11 +389,11 @@ public class UIManager : MonoBehaviour
                 PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") - 300000);
                 PlayerPrefs.SetInt("PaidInstallment", PlayerPrefs.GetInt("PaidInstallment")+1);
                 remainingInstallments = 5 - PlayerPrefs.GetInt("PaidInstallment");
-                Invoke("DisableInstallmentDialog", 2f);
+                StartCoroutine(InvokeRealtime(DisableInstallmentDialog, 2f));
             }
             else
             {
-                Invoke("DisableInstallmentDialog", 2f);
+                StartCoroutine(InvokeRealtime(DisableInstallmentDialog, 2f));
             }
         }
         else
@@ -492,7 +491,7 @@ public class UIManager : MonoBehaviour
 					PlayerPrefs.SetInt ("Cash", PlayerPrefs.GetInt ("Cash") - 5000);
 				} else {
 					noCashText.SetActive (true);
-					Invoke ("DisableNoCashText", 2);
+					StartCoroutine (InvokeRealtime (DisableNoCashText, 2));
 					ShowCashStoreDialog ();
 				}
 			} else if (weaponIndex == 1) {
@@ -501,7 +500,7 @@ public class UIManager : MonoBehaviour
 					PlayerPrefs.SetInt ("Cash", PlayerPrefs.GetInt ("Cash") - 20000);
 				} else {
 					noCashText.SetActive (true);
-					Invoke ("DisableNoCashText", 2);
+					StartCoroutine (InvokeRealtime (DisableNoCashText, 2));
 					ShowCashStoreDialog ();
 				}
 			} else if (weaponIndex == 2) {
@@ -510,7 +509,7 @@ public class UIManager : MonoBehaviour
 					PlayerPrefs.SetInt ("Cash", PlayerPrefs.GetInt ("Cash") - 20000);
 				} else {
 					noCashText.SetActive (true);
-					Invoke ("DisableNoCashText", 2);
+					StartCoroutine (InvokeRealtime (DisableNoCashText, 2));
 					ShowCashStoreDialog ();
 				}
 			}
@@ -536,7 +535,7 @@ public class UIManager : MonoBehaviour
 				player.weapons [buyWeaponIndex].GetComponent<WeaponStats> ().SetWeaponPreferences ();
 			} else {
 				noCashText.SetActive (true);
-				Invoke ("DisableNoCashText", 2);
+				StartCoroutine (InvokeRealtime (DisableNoCashText, 2));
 				ShowCashStoreDialog ();
 			}
 		} else if (buyWeaponIndex == 2) {
@@ -549,7 +548,7 @@ public class UIManager : MonoBehaviour
 				player.weapons [buyWeaponIndex].GetComponent<WeaponStats> ().SetWeaponPreferences ();
 			} else {
 				noCashText.SetActive (true);
-				Invoke ("DisableNoCashText", 2);
+				StartCoroutine (InvokeRealtime (DisableNoCashText, 2));
 				ShowCashStoreDialog ();
 			}
 		}
@@ -558,6 +557,16 @@ public class UIManager : MonoBehaviour
 	void DisableNoCashText ()
 	{
 		noCashText.SetActive (false);
+	}
+
+	/// <summary>
+	/// Calls the method after that many seconds of unscaled time, so it also runs while a dialog
+	/// holds the time scale at 0.
+	/// </summary>
+	IEnumerator InvokeRealtime (System.Action method, float time)
+	{
+		yield return new WaitForSecondsRealtime (time);
+		method ();
 	}
 
 	/// <summary>

@@ -6,13 +6,15 @@ public class WeaponStats : MonoBehaviour
 	public float upgradeRate;
 	public float fireRate;
 	
-	void Start()
+	void Awake()
 	{
-		// An unset "fireRate" reads as 0, so damage is seeded only while no fire rate is saved.
-		if(PlayerPrefs.GetFloat("fireRate") == 0)
+		// An unset damage reads as 0, so damage is seeded only while none is saved; else the saved
+		// one is loaded. Awake runs when the weapon is first activated, before ActivateWeapon saves it.
+		if(PlayerPrefs.GetFloat("WeaponDamage" + transform.name) == 0)
 		{
 			SetWeaponPreferences();
 		}
+		GetWeaponDetails();
 	}
 
 	public void SetWeaponPreferences()

@@ -23,13 +23,13 @@ namespace UnityEngine
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static bool building;
-		internal static double now, fixedNow;
+		internal static double now, fixedNow, realNow;
 
 		class Routine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator steps;
-			public double until;
+			public double until, realUntil;
 			public AsyncOperation load;
 			public int frame;
 		}
@@ -45,6 +45,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = step * Time.timeScale;
 			now += Time.deltaTime;
+			realNow += step;
 			while (fixedNow + step <= now + 1e-6)
 			{
 				fixedNow += step;
@@ -62,7 +63,7 @@ namespace UnityEngine
 			{
 				if (!r.owner || !r.owner.gameObject.activeInHierarchy)
 					routines.Remove(r);
-				else if (r.frame != Time.frameCount && now + 1e-6 >= r.until && (r.load == null || r.load.isDone))
+				else if (r.frame != Time.frameCount && now + 1e-6 >= r.until && realNow + 1e-6 >= r.realUntil && (r.load == null || r.load.isDone))
 					Advance(r);
 			}
 			Each("LateUpdate");
@@ -173,6 +174,7 @@ namespace UnityEngine
 				return;
 			}
 			r.until = r.steps.Current is WaitForSeconds w ? now + w.seconds : 0;
+			r.realUntil = r.steps.Current is WaitForSecondsRealtime rw ? realNow + rw.seconds : 0;
 			r.load = r.steps.Current as AsyncOperation;
 		}
 	}
@@ -189,6 +191,12 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) => this.seconds = seconds;
+	}
+
+	public class WaitForSecondsRealtime
+	{
+		internal readonly float seconds;
+		public WaitForSecondsRealtime(float seconds) => this.seconds = seconds;
 	}
 
 	public class AsyncOperation

@@ -84,6 +84,9 @@ public class JobTests : GameTest
 		Do("call UIManager.HelpOk", "wait 0.02");
 		Assert.True(Shown("InstallmentDialog"));
 		Assert.Equal(0, Time.timeScale);
+		Do("call UIManager.PayInstallment", "wait 2.02");
+		Assert.False(Shown("InstallmentDialog"));
+		Assert.Equal(1, Time.timeScale);
 
 		PlayerPrefs.SetInt("ReminderAnimCount", 2);
 		Load(2);
@@ -208,6 +211,8 @@ public class JobTests : GameTest
 		Assert.Equal(25, Get<EnemyFireGrounded>("Enemy").enemyHealth);
 		Assert.Equal(49, PlayerPrefs.GetInt("RiffleAmmo"));
 		Assert.Equal("49", Get<Text>("RifleAmmo").text);
+		Do("look MainCamera 40 100 26", "press Fire", "wait 0.5", "release Fire");
+		Assert.Equal(48, PlayerPrefs.GetInt("RiffleAmmo"));
 	}
 
 	[Fact]
@@ -289,6 +294,8 @@ public class JobTests : GameTest
 		Assert.True(Shown("Player"));
 		Assert.Same(Game.playerChar, Game.activePlayer);
 		Assert.Equal(Vector3.zero, GameObject.Find("Door").transform.localEulerAngles);
+		Do("move Player 7.5 1 0", "look Player 10 1 0", "wait 0.04", "look Player 0 1 -10", "wait 0.04");
+		Assert.True(Get<CarEnterAnimation>("CarEnter").car == null);
 
 		PlayerPrefs.SetInt("Cash", 1234);
 		Do("move Player 0 1 56", "wait 0.04", "call UIManager.DisableInstallmentDialog", "move Player 7.5 1 10", "look Player 10 1 10", "wait 0.04");
@@ -350,6 +357,12 @@ public class JobTests : GameTest
 		Assert.True(Shown("MissileButton"));
 		Assert.True(Shown("HealthUpgradeMarker0"));
 		Assert.Equal("1745000", Get<Text>("CashText").text);
+		Do("call UIManager.WeaponUpgrade 1");
+		Load(2);
+		Do("wait 0.02", "call PlayerShootingControls.ActivateWeapon 1");
+		Assert.Equal(1695000, Cash);
+		Assert.Equal(30, PlayerPrefs.GetFloat("WeaponDamage0"));
+		Assert.Equal(120, Get<PlayerShootingControls>("Player").weaponDamage);
 	}
 
 	[Fact]
