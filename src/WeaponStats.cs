@@ -14,7 +14,10 @@ public class WeaponStats : MonoBehaviour
 		{
 			SetWeaponPreferences();
 		}
-		GetWeaponDetails();
+		else
+		{
+			GetWeaponDetails();
+		}
 	}
 
 	public void SetWeaponPreferences()
