@@ -17,7 +17,7 @@ public class BazookaMissileMover : MonoBehaviour
 
 	void OnCollisionEnter(Collision other)
 	{
-		GameObject collision = (GameObject)Instantiate(collisionEffect, transform.position, transform.rotation);
+		GameObject collision = Instantiate(collisionEffect, transform.position, transform.rotation);
 		Destroy(collision, 2f);
 		if (other.transform.CompareTag("Enemy"))
 		{

@@ -12,8 +12,6 @@ internal class CAStartAppInterstitial : AdNetwork
 	/// </summary>
 	public override bool showAd(int sceneID = (int)SceneTypes.DEFAULT) 
 	{
-		bool isShowed = false;
-
-		return isShowed;
+		return false;
 	}
 }

@@ -24,7 +24,7 @@ public class CarDamage : MonoBehaviour
             // Set first so that further hits after health drops to zero skip this block, and the
             // sub-objective advances only once for each car.
             dead = true;
-            GameObject explosion = (GameObject)Instantiate(
+            GameObject explosion = Instantiate(
                 blast, transform.position, transform.rotation);
             // The explosion object is removed after two seconds, separately from the car.
             Destroy(explosion, 2f);

@@ -108,7 +108,7 @@ public class EnemyFireGrounded : MonoBehaviour {
             GameManager1.instance.updateSubObjective();
             if (useBlastOnDeath)
             {
-                GameObject blst = Instantiate(blast, transform.position, transform.rotation) as GameObject;
+                GameObject blst = Instantiate(blast, transform.position, transform.rotation);
                 Destroy(blst, 2f);
             }
             Destroy (gameObject, destroyEnemyAfterDeathIn);

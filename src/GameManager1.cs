@@ -227,7 +227,7 @@ public class GameManager1 : MonoBehaviour
         if (currentLevel != 6)
         {
             uiManRef.missionStatementDialog.SetActive(true);
-            uiManRef.missionText.text = missionDesc.ToString();
+            uiManRef.missionText.text = missionDesc;
         }
         else if (currentLevel == 6)
         {
@@ -240,7 +240,7 @@ public class GameManager1 : MonoBehaviour
             {
                 LevelSpots.GetChild(6).gameObject.GetComponent<bl_MiniMapItem>().IconColor = Color.green;
                 uiManRef.missionStatementDialog.SetActive(true);
-                uiManRef.missionText.text = missionDesc.ToString();
+                uiManRef.missionText.text = missionDesc;
             }
         }
     }

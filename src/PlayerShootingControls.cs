@@ -118,10 +118,10 @@ public class PlayerShootingControls : MonoBehaviour
 							}
 						}
 						PlayerPrefs.SetInt ("MissileAmmo", PlayerPrefs.GetInt ("MissileAmmo") - 1);
-						GameObject bulletGO = Instantiate (bazookaMissile, bulletSpawnPoint.position, mainCam.transform.rotation) as GameObject;
+						GameObject bulletGO = Instantiate (bazookaMissile, bulletSpawnPoint.position, mainCam.transform.rotation);
 						bulletGO.GetComponent<Rigidbody> ().AddForce (transform.forward * 5, ForceMode.Impulse);
 						Destroy (bulletGO, 2f);
-						GameObject muzzleOneCl = Instantiate (MissileEffect, hitPoint, Quaternion.Euler (0, 90, 0)) as GameObject;
+						GameObject muzzleOneCl = Instantiate (MissileEffect, hitPoint, Quaternion.Euler (0, 90, 0));
 						Destroy (muzzleOneCl, 2f);
 					}
 				} else if (weapons [0].activeInHierarchy) {
@@ -136,7 +136,7 @@ public class PlayerShootingControls : MonoBehaviour
 							}
 						}
 						PlayerPrefs.SetInt ("RiffleAmmo", PlayerPrefs.GetInt ("RiffleAmmo") - 1);
-						GameObject muzzleOneCl = Instantiate (BulletEffect, hitPoint, Quaternion.Euler (0, 45, 0)) as GameObject;
+						GameObject muzzleOneCl = Instantiate (BulletEffect, hitPoint, Quaternion.Euler (0, 45, 0));
 						Destroy (muzzleOneCl, 1f);
 						bulletShells.gameObject.SetActive (true);
 						bulletsprite [0].gameObject.SetActive (true);
@@ -156,7 +156,7 @@ public class PlayerShootingControls : MonoBehaviour
 							}
 						}
 						PlayerPrefs.SetInt ("MachineGunAmmo", PlayerPrefs.GetInt ("MachineGunAmmo") - 1);
-						GameObject muzzleOneCl = Instantiate (BulletEffect, hitPoint, Quaternion.Euler (0, 45, 0)) as GameObject;
+						GameObject muzzleOneCl = Instantiate (BulletEffect, hitPoint, Quaternion.Euler (0, 45, 0));
 						Destroy (muzzleOneCl, 1f);
 						bulletShells.gameObject.SetActive (true);
 						bulletsprite [1].gameObject.SetActive (true);

@@ -68,7 +68,7 @@ public class UIManager : MonoBehaviour
 		try {
 			if(asyncLevelLoad!=null)
 			{
-				loadingSlider.value = Mathf.Clamp01((float)asyncLevelLoad.progress);
+				loadingSlider.value = Mathf.Clamp01(asyncLevelLoad.progress);
 			}
 		} catch (System.NullReferenceException) {
 			Debug.Log ("Async not loaded!");
