@@ -477,14 +477,14 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// isWeaponLocked is true when the weapon is owned, so that path buys ammo. Rifle: 5000 for 50
+	/// isWeaponUnlocked is true when the weapon is owned, so that path buys ammo. Rifle: 5000 for 50
 	/// rounds. Missile: 20000 for 20. Machine gun: 20000 for 200. An unowned weapon falls through
 	/// to BuyWeapon.
 	/// </summary>
 	public void BuyAmmo (int weaponIndex)
 	{
 		PlayButtonSound ();
-		if (isWeaponLocked(weaponIndex)) {
+		if (isWeaponUnlocked(weaponIndex)) {
 			if (weaponIndex == 0) {
 				if (PlayerPrefs.GetInt ("Cash") >= 5000) {
 					PlayerPrefs.SetInt ("RiffleAmmo", PlayerPrefs.GetInt ("RiffleAmmo") + 50);
@@ -572,7 +572,7 @@ public class UIManager : MonoBehaviour
 	/// <summary>
 	/// True only when the stored flag is 1. A missing key reads as 0, which gives false.
 	/// </summary>
-	bool isWeaponLocked (int gunIndex)
+	bool isWeaponUnlocked (int gunIndex)
 	{
 		if (PlayerPrefs.GetInt ("WeaponLocked" + gunIndex) == 1) {
 			return true;
@@ -586,7 +586,7 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public void WeaponUpgrade (int weaponIndex)
 	{		
-		if (isWeaponLocked (weaponIndex)) {
+		if (isWeaponUnlocked (weaponIndex)) {
 			if (PlayerPrefs.GetInt ("Cash") >= 50000) {
 					if (PlayerPrefs.GetInt ("WeaponUpgradeLevel" + weaponIndex) < 3) {						
 						PlayerPrefs.SetInt ("Cash", PlayerPrefs.GetInt ("Cash") - 50000);
