@@ -6,7 +6,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_SplashLoadsTheMainMenuAfterSixSeconds()
+	public void SplashLoadsTheMainMenuAfterSixSeconds()
 	{
 		Load(0);
 		Do("wait 5.9");
@@ -16,7 +16,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_MainMenuLogsAndShowsAdsUnlessRemoved()
+	public void MainMenuLogsAndShowsAdsUnlessRemoved()
 	{
 		Load(1);
 		Do("wait 0.02");
@@ -30,7 +30,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_PlayShowsLoadingProgressThenGamePlay()
+	public void PlayShowsLoadingProgressThenGamePlay()
 	{
 		Load(1);
 		Do("wait 0.02", "call MainMenu.PlayButton", "wait 0.5");
@@ -40,7 +40,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_RemoveAdsAndRestoreStayUnpaidAndLinksOpen()
+	public void RemoveAdsAndRestoreStayUnpaidAndLinksOpen()
 	{
 		Load(1);
 		Do("wait 0.02", "call MainMenu.RemoveAdsButton", "call MainMenu.RestoreButton", "call MainMenu.MoreGamesButton", "call MainMenu.RateUsButton");
@@ -52,7 +52,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_GamePlayStartsWithHealthRifleCameraAndMusic()
+	public void GamePlayStartsWithHealthRifleCameraAndMusic()
 	{
 		Load(2);
 		Do("wait 0.02");
@@ -67,7 +67,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_IntroStoryHelpInstallmentOfferAndReminder()
+	public void IntroStoryHelpInstallmentOfferAndReminder()
 	{
 		Load(2);
 		Do("wait 19.9");
@@ -97,7 +97,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_LevelSpotsShowTheirMissionAndTheLastIsLocked()
+	public void LevelSpotsShowTheirMissionAndTheLastIsLocked()
 	{
 		Play();
 		Do("move Player 0 1 26", "wait 0.04");
@@ -111,7 +111,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_AcceptingPlaysTheIntroThenStartsTheMission()
+	public void AcceptingPlaysTheIntroThenStartsTheMission()
 	{
 		Play();
 		Do("move Player 0 1 62", "wait 0.04", "call GameManager1.AcceptMission", "wait 3.1");
@@ -133,7 +133,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_DestroyingTheObjectivesWinsAndTheNextMissionCanBeWon()
+	public void DestroyingTheObjectivesWinsAndTheNextMissionCanBeWon()
 	{
 		Play();
 		Mission(0);
@@ -156,7 +156,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_TheTimerRunningOutLoses()
+	public void TheTimerRunningOutLoses()
 	{
 		Play();
 		Mission(0);
@@ -168,7 +168,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_BulletsAndHazardsHurtAndDeathLosesWithAHealthOffer()
+	public void BulletsAndHazardsHurtAndDeathLosesWithAHealthOffer()
 	{
 		Play();
 		Mission(1);
@@ -184,7 +184,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_ABlastedTankLosesAndItsWreckStays()
+	public void ABlastedTankLosesAndItsWreckStays()
 	{
 		Play();
 		Mission(5);
@@ -201,7 +201,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_FiringTheRifleDamagesAnEnemyAndUsesAmmo()
+	public void FiringTheRifleDamagesAnEnemyAndUsesAmmo()
 	{
 		Play();
 		Mission(1);
@@ -216,7 +216,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_AnEnemyFiresOnlyInRangeAndDiesAtNoHealth()
+	public void AnEnemyFiresOnlyInRangeAndDiesAtNoHealth()
 	{
 		Play();
 		Mission(1);
@@ -231,7 +231,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_AnEnemyHelicopterFiresRocketsInRangeAndIsDestroyed()
+	public void AnEnemyHelicopterFiresRocketsInRangeAndIsDestroyed()
 	{
 		Play();
 		Mission(2);
@@ -245,7 +245,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_MissilesBulletsAndParticlesDealTheirDamage()
+	public void MissilesBulletsAndParticlesDealTheirDamage()
 	{
 		Play();
 		Mission(1);
@@ -262,7 +262,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_ACarIsWreckedAndLeavesItsObjective()
+	public void ACarIsWreckedAndLeavesItsObjective()
 	{
 		Play();
 		Mission(3);
@@ -279,7 +279,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_EnteringAndLeavingACarAndTheSuperCarOffer()
+	public void EnteringAndLeavingACarAndTheSuperCarOffer()
 	{
 		Play();
 		Do("move Player 7.5 1 0", "look Player 10 1 0", "wait 0.04");
@@ -304,7 +304,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_EnginePitchFollowsSpeedAndAntiRollFollowsCompression()
+	public void EnginePitchFollowsSpeedAndAntiRollFollowsCompression()
 	{
 		Play();
 		Rigidbody car = Game.otherVehicles[0].GetComponent<Rigidbody>();
@@ -324,7 +324,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_PauseResumeRestartAndMainMenu()
+	public void PauseResumeRestartAndMainMenu()
 	{
 		Play();
 		Do("call UIManager.OnPause");
@@ -343,7 +343,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_InventoryBuysAmmoWeaponsAndUpgrades()
+	public void InventoryBuysAmmoWeaponsAndUpgrades()
 	{
 		Play();
 		Do("call UIManager.ShowInventoryDialog", "call UIManager.BuyAmmo 0", "call UIManager.BuyAmmo 1",
@@ -366,7 +366,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_PayingTheInstallmentsUnlocksTheLastMission()
+	public void PayingTheInstallmentsUnlocksTheLastMission()
 	{
 		Play();
 		for (int i = 0; i < 5; i++)
@@ -379,7 +379,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_RewardedVideosGiveHealthAndTime()
+	public void RewardedVideosGiveHealthAndTime()
 	{
 		Play();
 		Mission(0);
@@ -391,7 +391,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_PickDropCutsceneAndAMissionCutscenesEnd()
+	public void PickDropCutsceneAndAMissionCutscenesEnd()
 	{
 		Play();
 		Do("call UIManager.PlayPickDropAnim 1");
@@ -411,7 +411,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_AdAdaptersAnswerAsTheirNetworksAllow()
+	public void AdAdaptersAnswerAsTheirNetworksAllow()
 	{
 		Program.Ads();
 		Assert.Contains("CAAdmobRewardedVideo: available True, shown True; after a request, shown True", Printed);
